@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DAP
+{
+    /// <summary>
+    /// One parameterless form serves every exit ad event.
+    /// </summary>
+    public delegate void DAPExitAdBridgeCallback();
+}

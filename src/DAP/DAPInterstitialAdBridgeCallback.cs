@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DAP
+{
+    /// <summary>
+    /// Public for game code, internal for the SDK side.
+    /// </summary>
+    public delegate void DAPInterstitialAdBridgeCallback();
+	internal delegate void DAPInterstitialAdBridgeExternalCallback ();
+}

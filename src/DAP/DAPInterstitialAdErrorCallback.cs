@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DAP
+{
+    /// <summary>
+    /// Public for game code, internal for the SDK side.
+    /// </summary>
+    public delegate void DAPInterstitialAdErrorCallback(int errorCode);
+	internal delegate void DAPInterstitialAdBridgeErrorExternalCallback (int errorCode);
+}

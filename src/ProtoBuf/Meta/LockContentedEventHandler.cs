@@ -1,0 +1,7 @@
+namespace ProtoBuf.Meta
+{
+    /// <summary>
+    /// Handler signature for LockContentedEventArgs events.
+    /// </summary>
+    public delegate void LockContentedEventHandler(object sender, LockContentedEventArgs args);
+}

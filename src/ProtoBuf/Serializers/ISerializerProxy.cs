@@ -1,0 +1,10 @@
+namespace ProtoBuf.Serializers
+{
+    /// <summary>
+    /// Exposes the serializer a proxy wraps.
+    /// </summary>
+    internal interface ISerializerProxy
+    {
+        IProtoSerializer Serializer { get; }
+    }
+}
