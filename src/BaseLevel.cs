@@ -1,15 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.AI;
 using PathologicalGames;
-using ParadoxNotion;
-using Pathfinding;
-using Deform;
 using DG.Tweening;
-using AssetBundles;
-using StateMachine = Apathy.StateMachine;
-using Transition = Apathy.Transition;
 
 /**
  * @brief 战斗关卡基类

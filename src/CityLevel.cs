@@ -1,8 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using AssetUtilities;
-using Ninjutsu.NPC.SimplePeopleEngine;
-using Common.UI;
 
 /**
  * @brief 玩家对战场景0 2001

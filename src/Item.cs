@@ -62,7 +62,7 @@ public class Item : ICommand
     public EquipItem ToEquipItem()
     {
         // Returns null for non-equipment and for items whose Init has not yet succeeded.
-        if (this.ItemBase != null && this.ItemBase.MainType == (int)EItemType.EQUIP)
+        if (this.ItemBase != null && this.ItemBase.MainType == (int)EItemMain.EQUIP)
         {
             return new EquipItem(this);
         }

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using UnityEngine.UI;
 using System.Collections;
 
 /// <summary>

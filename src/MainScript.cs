@@ -33,7 +33,7 @@ public class MainScript : MonoBehaviour
 
         GlobalScript.ShowLoadingStart();
 
-        Singleton<PlayerDataManager>.Instance.Register(EOpCode.InGame, new RequestInGameCmd(), delegate(string err)
+        Singleton<PlayerDataManager>.Instance.Register(EOpCode.RequestInGameCmd, new RequestInGameCmd(), delegate(string err)
         {
 			GlobalScript.ShowLoadingEnd();
 			if (!string.IsNullOrEmpty(err))

@@ -1,15 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Which buttons SetWindowStyle shows; CANCLE shows Cancel only.
-/// </summary>
-public enum EMessageStyle
-{
-    OK_CANCEL,
-    OK,
-    CANCLE,
-}
-
 public class MessageWnd : BaseWindow
 {
     public delegate void OnClickConfirmHandler();

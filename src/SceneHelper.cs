@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.AI;
 public class SceneHelper
 {
     public static LevelSetup CurrentScene = null;

@@ -52,7 +52,7 @@ public class TalkWnd : BaseWindow
         if (mIndex >= mTalkBase.Text.Length)
         {
             GlobalScript.ShowLoadingStart();
-            PlayerDataManager.Instance.Register(EOpCode.Do_RequestComplteQuest, new RequestComplteQuestCmd(mTalkBase.QuestID), err =>
+            PlayerDataManager.Instance.Register(EOpCode.RequestComplteQuestCmd, new RequestComplteQuestCmd(mTalkBase.QuestID), err =>
             {
                 GlobalScript.ShowLoadingEnd();
                 if (!string.IsNullOrEmpty(err))

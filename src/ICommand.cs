@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the data blocks of a profile.
+/// </summary>
+public interface ICommand
+{
+}
