@@ -367,14 +367,16 @@ public class OutLog : MonoBehaviour {
 	private int selectType;
 
 	/// <summary>
-	/// Both helpers currently discard their input, so the SetSizeRef and Start messages are never
-	/// recorded.
+	/// Both helpers log through the engine, so once Start has registered HandleLog their messages
+	/// reach the lists.
 	/// </summary>
 	public static void LogNormal(string _log)
 	{
+		Debug.Log(_log);
 	}
 
 	public static void LogError(string _log)
 	{
+		Debug.LogError(_log);
 	}
 }
