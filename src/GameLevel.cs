@@ -330,11 +330,12 @@ public class GameLevel : BaseLevel
 					if (mDistroyCheckDelay >= 5) 
 					{
 						mDistroyCheckDelay = 0;
-						
+						// Only a bonus clear uses one up, so the clear that fills the bar leaves all three.
+						bool bonusClear = mBonusClearCount > 0;
 						DistroyCubeLine ();
 						SpawnCubeLine ();
 						
-						if (mBonusClearCount > 0) 
+						if (bonusClear) 
 						{
 							mBonusClearCount--;
 						}

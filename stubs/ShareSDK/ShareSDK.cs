@@ -39,7 +39,7 @@ namespace cn.sharesdk.unity3d
         public int ShowPlatformList(PlatformType[] platforms, ShareContent content, int x, int y)
         {
             reqID++;
-            Console.WriteLine("ShareSDK.ShowPlatformList: " + MiniJSON.jsonEncode(content.Content));
+            foreach (DictionaryEntry entry in content.Content) Console.WriteLine("ShareSDK.ShowPlatformList: " + entry.Key + " = " + entry.Value);
             if (shareHandler != null) shareHandler(reqID, ResponseState.Success, platforms != null && platforms.Length > 0 ? platforms[0] : PlatformType.Unknown, content.Content);
             return reqID;
         }
