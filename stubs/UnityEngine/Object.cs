@@ -66,8 +66,6 @@ namespace UnityEngine
         private bool mActive = true;
         private Transform mTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true)
         {
             Player.AddRoot(this);

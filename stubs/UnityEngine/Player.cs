@@ -333,7 +333,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
     }
 
     public static class Time
@@ -345,8 +344,6 @@ namespace UnityEngine
         public static float deltaTime { get { return mDelta; } }
         public static float unscaledTime { get { return mUnscaledTime; } }
         public static float unscaledDeltaTime { get { return mUnscaledDelta; } }
-        public static float realtimeSinceStartup { get { return mUnscaledTime; } }
-        public static int frameCount { get { return Player.frameCount; } }
 
         internal static void Advance(float frame)
         {
