@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -24,5 +25,27 @@ public class StartTests
         Assert.Equal(1234, PlayerDataManager.Instance.UserAttrib.Gold);
         Assert.Equal("Zed", PlayerDataManager.Instance.UserAttrib.Name);
         Assert.DoesNotContain("Exception", Game.Output);
+    }
+
+    /// <summary>A Chinese device gets the Chinese texts; any other keeps English.</summary>
+    [Fact]
+    public void AChineseDeviceGetsChineseTexts()
+    {
+        CultureInfo culture = CultureInfo.CurrentUICulture;
+        try
+        {
+            CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
+            Game.Start();
+            Game.Run("frames 2");
+            Assert.Contains("LabelTip (0.0, 0.0, 0.0) [UILabel: \"加载中...\"]", Game.Show());
+            CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
+            Game.Start();
+            Game.Run("frames 2");
+            Assert.Contains("LabelTip (0.0, 0.0, 0.0) [UILabel: \"Loading...\"]", Game.Show());
+        }
+        finally
+        {
+            CultureInfo.CurrentUICulture = culture;
+        }
     }
 }
