@@ -3,6 +3,7 @@ using LitJson;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System;
 
 /// <summary>
@@ -19,7 +20,7 @@ public class BaiduCBMessage : MonoBehaviour
   /// Callbacks from the SDK may arrive off Unity's main thread, so UI work is queued here and
   /// drained in Update rather than run inline.
   /// </summary>
-  Queue<Action> actions;
+  ConcurrentQueue<Action> actions;
   ExitAd exitAd;
   /// <summary>
   /// Guards Update so Escape does nothing until Start has built the exit ad.
@@ -33,7 +34,7 @@ public class BaiduCBMessage : MonoBehaviour
     Debug.Log("====>>init dap");
     DuAdNetworkForUnity.InitDap(cp_configJson);
     // Must exist before Start registers callbacks that enqueue into it.
-    actions = new Queue<Action>();
+    actions = new ConcurrentQueue<Action>();
   }
   void Start()
   {
@@ -162,9 +163,9 @@ public class BaiduCBMessage : MonoBehaviour
       Debug.Log("GetKeyDown Escape");
       exitAd.Show();
     }
-    if (actions != null && actions.Count > 0)
+    Action a;
+    if (actions != null && actions.TryDequeue(out a))
     {
-      Action a = actions.Dequeue();
       a();
       Debug.Log("====>>Queue:" + actions.Count);
     }

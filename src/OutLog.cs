@@ -13,7 +13,7 @@ public class OutLog : MonoBehaviour {
 	static List<string> warning = new List<string>();
 	static List<string> error = new List<string>();
 	/// <summary>
-	/// Every raw message received by HandleLog is appended here without any size cap.
+	/// Every raw message received by HandleLog is appended here, capped like the lists above.
 	/// </summary>
 	static List<string> mWriteTxt = new List<string>();
 	//自定义服务器地址
@@ -141,6 +141,10 @@ public class OutLog : MonoBehaviour {
     /// 
     void HandleLog(string logString, string stackTrace, LogType type)
     {
+        if (mWriteTxt.Count > maxAmount)
+        {
+            mWriteTxt.RemoveAt(0);
+        }
         mWriteTxt.Add(logString);
         // Message and stack trace are stored as two separate entries in the same list.
         Log(type, logString); Log(type, stackTrace);

@@ -555,6 +555,10 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
         {
             this.mData.UserAttrib.Gold += rewardBase.Gold + Mathf.FloorToInt((float)rewardBase.Gold * ((float)num2 * 0.001f));
         }
+        if (rewardBase.Gem > 0)
+        {
+            this.mData.UserAttrib.Gem += rewardBase.Gem;
+        }
         if (rewardBase.Exp > 0)
         {
             this.AddExp(rewardBase.Exp + Mathf.FloorToInt((float)rewardBase.Exp * ((float)num * 0.001f)));
@@ -569,9 +573,8 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
     private void AddExp(int value)
     {
         this.mData.UserAttrib.Exp += value;
-        // The threshold is read once, for the starting level, so every level gained in this call
-        // subtracts that same Exp. For example, threshold 100 and 230 experience give two
-        // level-ups with 30 left, if both next rows exist.
+        // Each level gained subtracts its own threshold. For example, thresholds 100 and 200 with
+        // 330 experience give two level-ups with 30 left, if both next rows exist.
         AccountAttrib item = Singleton<AccountAttribManager>.Instance.GetItem(this.mData.UserAttrib.AccountLevel);
         if (item == null)
         {
@@ -587,6 +590,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
                 this.mData.UserAttrib.Exp -= item.Exp;
                 this.mData.UserAttrib.AccountLevel++;
                 this.AddRewardBase(Singleton<RewardBaseManager>.Instance.GetItem(item2.ClearReward));
+                item = Singleton<AccountAttribManager>.Instance.GetItem(this.mData.UserAttrib.AccountLevel);
                 flag = true;
             }
             else

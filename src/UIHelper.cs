@@ -28,12 +28,11 @@ public static class UIHelper
     public static string GetTime(int time)
     {
         // time is in milliseconds; e.g. 3723456 gives 01:02:03.456.
-        int m = (int)(time * 0.001f);
+        int m = time / 1000;
         int hour = m / (60 * 60);
         int min = (m - hour * 60 * 60) / 60;
         int sec = (m - hour * 60 * 60 - min * 60);
-        // The float-derived millisecond part can come out one below the true value.
-        int mSec = (int)((time * 0.001f - (int)(time * 0.001f)) * 1000);
+        int mSec = time % 1000;
         return string.Format("{0:D2}:{1:D2}:{2:D2}.{3:D3}", hour, min, sec, mSec);
     }
 }

@@ -71,7 +71,7 @@ public class ProfileTests
         Game.Start(false);
         Game.Run("frames 3");
         Assert.Equal(saved, GlobalScript.ToHexString(GlobalScript.Serialize(P.Data)));
-        Assert.Equal((2, 50, 2500, 320, 1001), (U.AccountLevel, U.Exp, U.Gold, U.Gem, U.Role));
+        Assert.Equal((2, 50, 2500, 345, 1001), (U.AccountLevel, U.Exp, U.Gold, U.Gem, U.Role));
         Assert.Equal(("Zed", "icon"), (U.Name, U.Icon));
         var record = P.PveRecords.List[5000];
         Assert.Equal((58, 1), (record.Time, record.IsNew));
@@ -185,17 +185,17 @@ public class ProfileTests
         Assert.Single(P.Quests.List);
     }
 
-    /// <summary>Experience over two levels (threshold of the starting level) opens the window once; with no next row it stays stored.</summary>
+    /// <summary>Experience over two levels (each level's own threshold, rewards paid with their Gem) opens the window once; with no next row it stays stored.</summary>
     [Fact]
     public void ExperienceLevelsUpAndStopsWithoutANextRow()
     {
         Game.ToMainWindow();
         Ok(EOpCode.RequestSyncLevelCmd, new RequestSyncLevelCmd(5000, 1, 0));
         Ok(EOpCode.RequestSyncLevelCmd, new RequestSyncLevelCmd(5000, 1, 1));
-        U.Exp = 60;
-        int gold = U.Gold;
+        U.Exp = 160;
+        int gold = U.Gold, gem = U.Gem;
         Ok(EOpCode.RequestClearRewardCmd, new RequestClearRewardCmd(5000, 0));
-        Assert.Equal((3, 10, gold + 200 + 200 + 300), (U.AccountLevel, U.Exp, U.Gold));
+        Assert.Equal((3, 10, gold + 200 + 200 + 300, gem + 5 + 20 + 30), (U.AccountLevel, U.Exp, U.Gold, U.Gem));
         Assert.Equal(1, LevelUpWindows());
         Game.Run("frames 1");
         Window<LevelUpWnd>.Close();

@@ -217,6 +217,7 @@ public class SystemTests
         Assert.Equal(401, normal.Count);
         Assert.Equal("n300", normal[1]);
         Assert.Equal("n499", normal[399]);
+        Assert.Equal(401, Game.Get<List<string>>(typeof(OutLog), "mWriteTxt").Count);
 
         for (int i = 0; i < 9; i++) OutLog.OnClickSwitch();
         Assert.False(OutLog.showlog);
