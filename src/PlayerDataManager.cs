@@ -132,14 +132,14 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
                         this.UserAttrib.MapPoint = 1;
                         // Starting stats come from the table row for this Role and Level. With no
                         // row, MainAttrib keeps its zero defaults.
-                        PlayerAttrib item = Singleton<PlayerAttribManager>.Instance.GetItem(this.UserAttrib.Role, this.UserAttrib.Level);
-                        if (item != null)
+                        PlayerAttrib playerAttrib = Singleton<PlayerAttribManager>.Instance.GetItem(this.UserAttrib.Role, this.UserAttrib.Level);
+                        if (playerAttrib != null)
                         {
-                            this.MainAttrib.NitrogenAcceleration = item.NitrogenAcceleration;
-                            this.MainAttrib.EnginePower = item.EnginePower;
-                            this.MainAttrib.TireGrip = item.TireGrip;
-                            this.MainAttrib.Spring = item.Spring;
-                            this.MainAttrib.MaximumSpeed = item.MaximumSpeed;
+                            this.MainAttrib.NitrogenAcceleration = playerAttrib.NitrogenAcceleration;
+                            this.MainAttrib.EnginePower = playerAttrib.EnginePower;
+                            this.MainAttrib.TireGrip = playerAttrib.TireGrip;
+                            this.MainAttrib.Spring = playerAttrib.Spring;
+                            this.MainAttrib.MaximumSpeed = playerAttrib.MaximumSpeed;
                         }
 
                         // Entries whose Item is 0 or has no item-table row get no backpack entry.
@@ -155,8 +155,8 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
                             {
                                 return true;
                             }
-                            Item item2 = this.BackPack.AddItem(defaultEquip.Item, defaultEquip.Number);
-                            item2.Attrib.Equiped = defaultEquip.Equiped;
+                            Item item = this.BackPack.AddItem(defaultEquip.Item, defaultEquip.Number);
+                            item.Attrib.Equiped = defaultEquip.Equiped;
                             return true;
                         });
                         // The new profile is written at once, so the next launch takes the load
@@ -179,18 +179,18 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
             case EOpCode.RequestEquipmentCmd:
                 {
                     RequestEquipmentCmd requestEquipmentCmd = request as RequestEquipmentCmd;
-                    Item item3 = this.BackPack.FindItemWaitBase(requestEquipmentCmd.ID);
-                    if (item3 == null)
+                    Item item = this.BackPack.FindItemWaitBase(requestEquipmentCmd.ID);
+                    if (item == null)
                     {
                         response("找不到该物品");
                         return;
                     }
-                    if (item3.ItemBase.MainType != 1)
+                    if (item.ItemBase.MainType != (int)EItemMain.EQUIP)
                     {
                         response("该物品并不是装备");
                         return;
                     }
-                    if (item3.ItemBase.Level > this.UserAttrib.AccountLevel)
+                    if (item.ItemBase.Level > this.UserAttrib.AccountLevel)
                     {
                         response("等级不足");
                         return;
@@ -198,18 +198,18 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
                     // Acts as a toggle. An item already equipped is unequipped. Otherwise, any
                     // equipped item with the same SubType is unequipped first, which keeps at most
                     // one equipped item per SubType.
-                    if (item3.Attrib.PlayerEquiped)
+                    if (item.Attrib.PlayerEquiped)
                     {
-                        item3.Attrib.Equiped = 0;
+                        item.Attrib.Equiped = (int)EItemEquip.UNEQUIP;
                     }
                     else
                     {
-                        Item item4 = this.BackPack.FindEquipItemWaitSub(item3.ItemBase.SubType);
-                        if (item4 != null)
+                        Item equippedItem = this.BackPack.FindEquipItemWaitSub(item.ItemBase.SubType);
+                        if (equippedItem != null)
                         {
-                            item4.Attrib.Equiped = 0;
+                            equippedItem.Attrib.Equiped = (int)EItemEquip.UNEQUIP;
                         }
-                        item3.Attrib.Equiped = 1;
+                        item.Attrib.Equiped = (int)EItemEquip.EQUIP;
                     }
                     response(string.Empty);
                     break;
@@ -217,20 +217,20 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
             case EOpCode.RequestBuyCmd:
                 {
                     RequestBuyCmd requestBuyCmd = request as RequestBuyCmd;
-                    ItemBase item5 = Singleton<ItemBaseManager>.Instance.GetItem(requestBuyCmd.ID);
-                    if (item5 == null)
+                    ItemBase itemBase = Singleton<ItemBaseManager>.Instance.GetItem(requestBuyCmd.ID);
+                    if (itemBase == null)
                     {
                         response("找不到表格数据");
                         return;
                     }
                     // The check before deducting keeps Gold from going below zero for a
                     // non-negative price.
-                    if (this.UserAttrib.Gold < item5.Gold)
+                    if (this.UserAttrib.Gold < itemBase.Gold)
                     {
                         response("金币不足");
                         return;
                     }
-                    this.UserAttrib.Gold -= item5.Gold;
+                    this.UserAttrib.Gold -= itemBase.Gold;
                     this.BackPack.AddItem(requestBuyCmd.ID, 1);
                     // Refreshes the main window's resource display after currency changes.
                     Window<InGameMainWnd>.ResourcesAll();
@@ -240,13 +240,13 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
             case EOpCode.RequestEquipmentCarCmd:
                 {
                     RequestEquipmentCarCmd requestEquipmentCarCmd = request as RequestEquipmentCarCmd;
-                    Item item6 = this.BackPack.FindItemWaitBase(requestEquipmentCarCmd.ID);
-                    if (item6 == null)
+                    Item car = this.BackPack.FindItemWaitBase(requestEquipmentCarCmd.ID);
+                    if (car == null)
                     {
                         response("没有找到该车辆");
                         return;
                     }
-                    if (item6.ItemBase.MainType != 2)
+                    if (car.ItemBase.MainType != (int)EItemMain.CAR)
                     {
                         response("该物品并不是车辆");
                         return;
@@ -292,15 +292,15 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
             case EOpCode.RequestSyncLevelCmd:
                 {
                     RequestSyncLevelCmd requestSyncLevelCmd = request as RequestSyncLevelCmd;
-                    LevelSetup item7 = Singleton<LevelSetupManager>.Instance.GetItem(requestSyncLevelCmd.ID);
-                    if (item7 == null)
+                    LevelSetup levelSetup = Singleton<LevelSetupManager>.Instance.GetItem(requestSyncLevelCmd.ID);
+                    if (levelSetup == null)
                     {
                         response("找不到表格数据");
                         return;
                     }
-                    // Type 5 stages pay gold by rank from the first MixBase row, and they pay on
+                    // Online PvP stages pay gold by rank from the first MixBase row, and they pay on
                     // every sync. Ranks outside 1–4 pay nothing.
-                    if (item7.Type == 5)
+                    if (levelSetup.Type == (int)ESceneType.ONLINE_PVP)
                     {
                         switch (requestSyncLevelCmd.Rank)
                         {
@@ -318,22 +318,22 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
                                 break;
                         }
                     }
-                    PveRecordData pveRecordData2 = null;
-                    this.PveRecords.List.TryGetValue(requestSyncLevelCmd.ID, out pveRecordData2);
-                    if (pveRecordData2 != null)
+                    PveRecordData pveRecordData = null;
+                    this.PveRecords.List.TryGetValue(requestSyncLevelCmd.ID, out pveRecordData);
+                    if (pveRecordData != null)
                     {
                         // Keeps the best (lowest) rank per difficulty, and 0 means not yet placed.
                         // For example, stored 3 and new 1 give 1; stored 2 and new 4 stay 2.
-                        if (pveRecordData2.Difficulty[requestSyncLevelCmd.Difficulty] == 0 || requestSyncLevelCmd.Rank < pveRecordData2.Difficulty[requestSyncLevelCmd.Difficulty])
+                        if (pveRecordData.Difficulty[requestSyncLevelCmd.Difficulty] == 0 || requestSyncLevelCmd.Rank < pveRecordData.Difficulty[requestSyncLevelCmd.Difficulty])
                         {
-                            pveRecordData2.Difficulty[requestSyncLevelCmd.Difficulty] = requestSyncLevelCmd.Rank;
+                            pveRecordData.Difficulty[requestSyncLevelCmd.Difficulty] = requestSyncLevelCmd.Rank;
                         }
                     }
                     else
                     {
-                        pveRecordData2 = new PveRecordData(requestSyncLevelCmd.ID, 0, new int[3], new bool[3], 0);
-                        pveRecordData2.Difficulty[requestSyncLevelCmd.Difficulty] = requestSyncLevelCmd.Rank;
-                        this.PveRecords.List.Add(requestSyncLevelCmd.ID, pveRecordData2);
+                        pveRecordData = new PveRecordData(requestSyncLevelCmd.ID, 0, new int[3], new bool[3], 0);
+                        pveRecordData.Difficulty[requestSyncLevelCmd.Difficulty] = requestSyncLevelCmd.Rank;
+                        this.PveRecords.List.Add(requestSyncLevelCmd.ID, pveRecordData);
                     }
                     response(string.Empty);
                     break;
@@ -367,19 +367,19 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
             case EOpCode.RequestSynthesis:
                 {
                     RequestSynthesis requestSynthesis = request as RequestSynthesis;
-                    ItemBase item8 = Singleton<ItemBaseManager>.Instance.GetItem(requestSynthesis.ID);
-                    if (item8 == null)
+                    ItemBase itemBase = Singleton<ItemBaseManager>.Instance.GetItem(requestSynthesis.ID);
+                    if (itemBase == null)
                     {
                         response("找不到表格数据");
                         return;
                     }
                     // Synthesis is paid from Gem.
-                    if (this.UserAttrib.Gem < item8.Synthesis)
+                    if (this.UserAttrib.Gem < itemBase.Synthesis)
                     {
                         response("碎片不足");
                         return;
                     }
-                    this.UserAttrib.Gem -= item8.Synthesis;
+                    this.UserAttrib.Gem -= itemBase.Synthesis;
                     this.BackPack.AddItem(requestSynthesis.ID, 1);
                     Window<InGameMainWnd>.ResourcesAll();
                     response(string.Empty);
@@ -388,52 +388,52 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
             case EOpCode.RequestClearRewardCmd:
                 {
                     RequestClearRewardCmd requestClearRewardCmd = request as RequestClearRewardCmd;
-                    LevelSetup item9 = Singleton<LevelSetupManager>.Instance.GetItem(requestClearRewardCmd.ID);
-                    if (item9 == null)
+                    LevelSetup levelSetup = Singleton<LevelSetupManager>.Instance.GetItem(requestClearRewardCmd.ID);
+                    if (levelSetup == null)
                     {
                         response("找不到表格数据");
                         return;
                     }
-                    RewardBase item10 = Singleton<RewardBaseManager>.Instance.GetItem(item9.ClearReward);
-                    if (item10 == null)
+                    RewardBase rewardBase = Singleton<RewardBaseManager>.Instance.GetItem(levelSetup.ClearReward);
+                    if (rewardBase == null)
                     {
                         response("找不到表格数据");
                         return;
                     }
-                    PveRecordData pveRecordData3 = null;
-                    this.PveRecords.List.TryGetValue(requestClearRewardCmd.ID, out pveRecordData3);
-                    if (pveRecordData3 == null)
+                    PveRecordData pveRecordData = null;
+                    this.PveRecords.List.TryGetValue(requestClearRewardCmd.ID, out pveRecordData);
+                    if (pveRecordData == null)
                     {
                         response("找不到副本数据");
                         return;
                     }
                     // The reward needs rank 1 on that difficulty and an unset flag. The flag is
                     // set before granting, so each difficulty pays out once.
-                    if (pveRecordData3.Difficulty[requestClearRewardCmd.Difficulty] != 1)
+                    if (pveRecordData.Difficulty[requestClearRewardCmd.Difficulty] != 1)
                     {
                         response("未达到第一名");
                         return;
                     }
-                    if (pveRecordData3.ClearReward[requestClearRewardCmd.Difficulty])
+                    if (pveRecordData.ClearReward[requestClearRewardCmd.Difficulty])
                     {
                         response("该关卡已领取过通过奖励");
                         return;
                     }
-                    pveRecordData3.ClearReward[requestClearRewardCmd.Difficulty] = true;
-                    this.AddRewardBase(item10);
+                    pveRecordData.ClearReward[requestClearRewardCmd.Difficulty] = true;
+                    this.AddRewardBase(rewardBase);
                     response(string.Empty);
                     break;
                 }
             case EOpCode.RequestLevelUp:
                 {
                     RequestLevelUp requestLevelUp = request as RequestLevelUp;
-                    Item item11 = this.BackPack.FindItemWaitBase(requestLevelUp.ID);
-                    if (item11 == null)
+                    Item car = this.BackPack.FindItemWaitBase(requestLevelUp.ID);
+                    if (car == null)
                     {
                         response("没有找到该车辆");
                         return;
                     }
-                    if (item11.ItemBase.MainType != 2)
+                    if (car.ItemBase.MainType != (int)EItemMain.CAR)
                     {
                         response("该物品并不是车辆");
                         return;
@@ -441,20 +441,20 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
                     // The cost comes from the current level's row. The existence of the next
                     // level's row decides whether an upgrade is possible. For example, a car at
                     // level 3 pays row 3's UseGem and becomes level 4 only if row 4 exists.
-                    PlayerAttrib item12 = Singleton<PlayerAttribManager>.Instance.GetItem(item11.Base, item11.Attrib.Level);
-                    PlayerAttrib item13 = Singleton<PlayerAttribManager>.Instance.GetItem(item11.Base, item11.Attrib.Level + 1);
-                    if (item13 == null)
+                    PlayerAttrib levelAttrib = Singleton<PlayerAttribManager>.Instance.GetItem(car.Base, car.Attrib.Level);
+                    PlayerAttrib nextLevelAttrib = Singleton<PlayerAttribManager>.Instance.GetItem(car.Base, car.Attrib.Level + 1);
+                    if (nextLevelAttrib == null)
                     {
                         response("车辆已经满级");
                         return;
                     }
-                    if (this.UserAttrib.Gem < item12.UseGem)
+                    if (this.UserAttrib.Gem < levelAttrib.UseGem)
                     {
                         response("美元不足");
                         return;
                     }
-                    this.UserAttrib.Gem -= item12.UseGem;
-                    item11.Attrib.Level++;
+                    this.UserAttrib.Gem -= levelAttrib.UseGem;
+                    car.Attrib.Level++;
                     Window<InGameMainWnd>.ResourcesAll();
                     response(string.Empty);
                     break;
@@ -462,18 +462,18 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
             case EOpCode.RequestClickLevelSetupCmd:
                 {
                     RequestClickLevelSetupCmd requestClickLevelSetupCmd = request as RequestClickLevelSetupCmd;
-                    PveRecordData pveRecordData4 = null;
-                    this.PveRecords.List.TryGetValue(requestClickLevelSetupCmd.ID, out pveRecordData4);
-                    if (pveRecordData4 != null)
+                    PveRecordData pveRecordData = null;
+                    this.PveRecords.List.TryGetValue(requestClickLevelSetupCmd.ID, out pveRecordData);
+                    if (pveRecordData != null)
                     {
                         // Records created from a click start with IsNew 1, and existing records
                         // are set to 1.
-                        pveRecordData4.IsNew = 1;
+                        pveRecordData.IsNew = 1;
                     }
                     else
                     {
-                        pveRecordData4 = new PveRecordData(requestClickLevelSetupCmd.ID, 0, new int[3], new bool[3], 1);
-                        this.PveRecords.List.Add(requestClickLevelSetupCmd.ID, pveRecordData4);
+                        pveRecordData = new PveRecordData(requestClickLevelSetupCmd.ID, 0, new int[3], new bool[3], 1);
+                        this.PveRecords.List.Add(requestClickLevelSetupCmd.ID, pveRecordData);
                     }
                     response(string.Empty);
                     break;
@@ -495,13 +495,13 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
             case EOpCode.RequestUpTalent:
                 {
                     RequestUpTalent requestUpTalent = request as RequestUpTalent;
-                    TalentBase item14 = Singleton<TalentBaseManager>.Instance.GetItem(requestUpTalent.ID);
-                    if (item14 == null)
+                    TalentBase talentBase = Singleton<TalentBaseManager>.Instance.GetItem(requestUpTalent.ID);
+                    if (talentBase == null)
                     {
                         response("找不到表格数据");
                         return;
                     }
-                    if (this.mData.TalentDatas.List.Contains(item14.ID))
+                    if (this.mData.TalentDatas.List.Contains(talentBase.ID))
                     {
                         response("无法重复升级天赋");
                         return;
@@ -509,13 +509,13 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
                     // Available talent points are AccountLevel minus talents learned. For example,
                     // level 4 with 3 talents leaves 1 point; with 4 talents the request is
                     // refused.
-                    int num = this.mData.UserAttrib.AccountLevel - this.mData.TalentDatas.List.Count;
-                    if (num <= 0)
+                    int talentPoints = this.mData.UserAttrib.AccountLevel - this.mData.TalentDatas.List.Count;
+                    if (talentPoints <= 0)
                     {
                         response("天赋点不足");
                         return;
                     }
-                    this.mData.TalentDatas.List.Add(item14.ID);
+                    this.mData.TalentDatas.List.Add(talentBase.ID);
                     response(string.Empty);
                     break;
                 }
@@ -535,25 +535,21 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
         {
             return;
         }
-        int num = 0;
-        int num2 = 0;
-        using (List<int>.Enumerator enumerator = this.mData.TalentDatas.List.GetEnumerator())
+        int expMultiple = 0;
+        int goldMultiple = 0;
+        foreach (int talentID in this.mData.TalentDatas.List)
         {
-            while (enumerator.MoveNext())
+            TalentBase talentBase = Singleton<TalentBaseManager>.Instance.GetItem(talentID);
+            if (talentBase != null)
             {
-                int current = enumerator.Current;
-                TalentBase item = Singleton<TalentBaseManager>.Instance.GetItem(current);
-                if (item != null)
-                {
-                    num += item.RewardExpMultiple;
-                    num2 += item.RewardGoldMultiple;
-                }
+                expMultiple += talentBase.RewardExpMultiple;
+                goldMultiple += talentBase.RewardGoldMultiple;
             }
         }
         // Only positive amounts are applied.
         if (rewardBase.Gold > 0)
         {
-            this.mData.UserAttrib.Gold += rewardBase.Gold + Mathf.FloorToInt((float)rewardBase.Gold * ((float)num2 * 0.001f));
+            this.mData.UserAttrib.Gold += rewardBase.Gold + Mathf.FloorToInt(rewardBase.Gold * (goldMultiple * 0.001f));
         }
         if (rewardBase.Gem > 0)
         {
@@ -561,7 +557,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
         }
         if (rewardBase.Exp > 0)
         {
-            this.AddExp(rewardBase.Exp + Mathf.FloorToInt((float)rewardBase.Exp * ((float)num * 0.001f)));
+            this.AddExp(rewardBase.Exp + Mathf.FloorToInt(rewardBase.Exp * (expMultiple * 0.001f)));
         }
         PlayerPrefs.SetString("PlayerData", GlobalScript.ToHexString(GlobalScript.Serialize<PlayerData>(this.mData)));
     }
@@ -575,30 +571,30 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
         this.mData.UserAttrib.Exp += value;
         // Each level gained subtracts its own threshold. For example, thresholds 100 and 200 with
         // 330 experience give two level-ups with 30 left, if both next rows exist.
-        AccountAttrib item = Singleton<AccountAttribManager>.Instance.GetItem(this.mData.UserAttrib.AccountLevel);
-        if (item == null)
+        AccountAttrib accountAttrib = Singleton<AccountAttribManager>.Instance.GetItem(this.mData.UserAttrib.AccountLevel);
+        if (accountAttrib == null)
         {
             return;
         }
-        bool flag = false;
-        while (this.mData.UserAttrib.Exp >= item.Exp)
+        bool leveledUp = false;
+        while (this.mData.UserAttrib.Exp >= accountAttrib.Exp)
         {
             // Without a row for the next level, leveling stops and the experience stays stored.
-            AccountAttrib item2 = Singleton<AccountAttribManager>.Instance.GetItem(this.mData.UserAttrib.AccountLevel + 1);
-            if (item2 != null)
+            AccountAttrib nextAccountAttrib = Singleton<AccountAttribManager>.Instance.GetItem(this.mData.UserAttrib.AccountLevel + 1);
+            if (nextAccountAttrib != null)
             {
-                this.mData.UserAttrib.Exp -= item.Exp;
+                this.mData.UserAttrib.Exp -= accountAttrib.Exp;
                 this.mData.UserAttrib.AccountLevel++;
-                this.AddRewardBase(Singleton<RewardBaseManager>.Instance.GetItem(item2.ClearReward));
-                item = Singleton<AccountAttribManager>.Instance.GetItem(this.mData.UserAttrib.AccountLevel);
-                flag = true;
+                this.AddRewardBase(Singleton<RewardBaseManager>.Instance.GetItem(nextAccountAttrib.ClearReward));
+                accountAttrib = Singleton<AccountAttribManager>.Instance.GetItem(this.mData.UserAttrib.AccountLevel);
+                leveledUp = true;
             }
             else
             {
                 break;
             }
         }
-        if (flag)
+        if (leveledUp)
         {
             // Opens once per call, however many levels were gained.
             Window<LevelUpWnd>.Open();
