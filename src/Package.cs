@@ -37,23 +37,20 @@ public class Package
     /// </summary>
     public bool Init()
     {
-        foreach (Item current in this.Items.Values)
+        foreach (Item item in this.Items.Values)
         {
-            current.Init();
+            item.Init();
         }
         return true;
     }
 
     public bool ExistItemWaitBase(int baseID)
     {
-        using (Dictionary<int, Item>.ValueCollection.Enumerator enumerator = this.Items.Values.GetEnumerator())
+        foreach (Item item in this.Items.Values)
         {
-            while (enumerator.MoveNext())
+            if (item.Base == baseID)
             {
-                if (enumerator.Current.Base == baseID)
-                {
-                    return true;
-                }
+                return true;
             }
         }
         return false;
@@ -72,15 +69,11 @@ public class Package
     /// </summary>
     public Item FindItemWaitBase(int baseID)
     {
-        using (Dictionary<int, Item>.ValueCollection.Enumerator enumerator = this.Items.Values.GetEnumerator())
+        foreach (Item item in this.Items.Values)
         {
-            while (enumerator.MoveNext())
+            if (item.Base == baseID)
             {
-                Item current = enumerator.Current;
-                if (current.Base == baseID)
-                {
-                    return current;
-                }
+                return item;
             }
         }
         return null;
@@ -91,15 +84,11 @@ public class Package
     /// </summary>
     public Item FindEquipItemWaitBase(int baseID)
     {
-        using (Dictionary<int, Item>.ValueCollection.Enumerator enumerator = this.Items.Values.GetEnumerator())
+        foreach (Item item in this.Items.Values)
         {
-            while (enumerator.MoveNext())
+            if (item.ItemBase != null && item.ItemBase.MainType == (int)EItemMain.EQUIP && item.Base == baseID)
             {
-                Item current = enumerator.Current;
-                if (current.ItemBase != null && current.ItemBase.MainType == 1 && current.Base == baseID)
-                {
-                    return current;
-                }
+                return item;
             }
         }
         return null;
@@ -108,11 +97,11 @@ public class Package
     public List<Item> FindItemsWithBase(int baseID)
     {
         List<Item> list = new List<Item>();
-        foreach (Item current in this.Items.Values)
+        foreach (Item item in this.Items.Values)
         {
-            if (current.Base == baseID)
+            if (item.Base == baseID)
             {
-                list.Add(current);
+                list.Add(item);
             }
         }
         return list;
@@ -123,15 +112,15 @@ public class Package
     /// </summary>
     public int FindItemCountWaitBase(int baseID)
     {
-        int num = 0;
-        foreach (Item current in this.Items.Values)
+        int count = 0;
+        foreach (Item item in this.Items.Values)
         {
-            if (current.Base == baseID)
+            if (item.Base == baseID)
             {
-                num += current.Num;
+                count += item.Num;
             }
         }
-        return num;
+        return count;
     }
 
     /// <summary>
@@ -139,15 +128,11 @@ public class Package
     /// </summary>
     public Item FindEquipItemWaitSub(int sub)
     {
-        using (Dictionary<int, Item>.ValueCollection.Enumerator enumerator = this.Items.Values.GetEnumerator())
+        foreach (Item item in this.Items.Values)
         {
-            while (enumerator.MoveNext())
+            if (item.ItemBase != null && item.ItemBase.MainType == (int)EItemMain.EQUIP && item.Attrib.PlayerEquiped && item.ItemBase.SubType == sub)
             {
-                Item current = enumerator.Current;
-                if (current.ItemBase != null && current.ItemBase.MainType == 1 && current.Attrib.PlayerEquiped && current.ItemBase.SubType == sub)
-                {
-                    return current;
-                }
+                return item;
             }
         }
         return null;
@@ -156,11 +141,11 @@ public class Package
     public List<Item> FindEquipItems()
     {
         List<Item> list = new List<Item>();
-        foreach (Item current in this.Items.Values)
+        foreach (Item item in this.Items.Values)
         {
-            if (current.ItemBase != null && current.ItemBase.MainType == 1 && current.Attrib.PlayerEquiped)
+            if (item.ItemBase != null && item.ItemBase.MainType == (int)EItemMain.EQUIP && item.Attrib.PlayerEquiped)
             {
-                list.Add(current);
+                list.Add(item);
             }
         }
         return list;
