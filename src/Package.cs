@@ -44,7 +44,7 @@ public class Package
         return true;
     }
 
-    public bool ExistItemWaitBase(int baseID)
+    public bool ExistItemWithBase(int baseID)
     {
         foreach (Item item in this.Items.Values)
         {
@@ -67,7 +67,7 @@ public class Package
     /// Returns the first match in dictionary enumeration order, which is not defined. With several
     /// items of one base, which one comes back is unspecified.
     /// </summary>
-    public Item FindItemWaitBase(int baseID)
+    public Item FindItemWithBase(int baseID)
     {
         foreach (Item item in this.Items.Values)
         {
@@ -82,7 +82,7 @@ public class Package
     /// <summary>
     /// Matches only MainType 1 items whose table row exists.
     /// </summary>
-    public Item FindEquipItemWaitBase(int baseID)
+    public Item FindEquipItemWithBase(int baseID)
     {
         foreach (Item item in this.Items.Values)
         {
@@ -110,7 +110,7 @@ public class Package
     /// <summary>
     /// Sums Num over every entry of the base, since AddItem never merges entries.
     /// </summary>
-    public int FindItemCountWaitBase(int baseID)
+    public int FindItemCountWithBase(int baseID)
     {
         int count = 0;
         foreach (Item item in this.Items.Values)
@@ -126,7 +126,7 @@ public class Package
     /// <summary>
     /// Returns the equipped MainType 1 item in this SubType. The equip request keeps at most one.
     /// </summary>
-    public Item FindEquipItemWaitSub(int sub)
+    public Item FindEquipItemWithSub(int sub)
     {
         foreach (Item item in this.Items.Values)
         {

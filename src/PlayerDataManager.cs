@@ -179,7 +179,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
             case EOpCode.RequestEquipmentCmd:
                 {
                     RequestEquipmentCmd requestEquipmentCmd = request as RequestEquipmentCmd;
-                    Item item = this.BackPack.FindItemWaitBase(requestEquipmentCmd.ID);
+                    Item item = this.BackPack.FindItemWithBase(requestEquipmentCmd.ID);
                     if (item == null)
                     {
                         response("找不到该物品");
@@ -204,7 +204,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
                     }
                     else
                     {
-                        Item equippedItem = this.BackPack.FindEquipItemWaitSub(item.ItemBase.SubType);
+                        Item equippedItem = this.BackPack.FindEquipItemWithSub(item.ItemBase.SubType);
                         if (equippedItem != null)
                         {
                             equippedItem.Attrib.Equiped = (int)EItemEquip.UNEQUIP;
@@ -240,7 +240,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
             case EOpCode.RequestEquipmentCarCmd:
                 {
                     RequestEquipmentCarCmd requestEquipmentCarCmd = request as RequestEquipmentCarCmd;
-                    Item car = this.BackPack.FindItemWaitBase(requestEquipmentCarCmd.ID);
+                    Item car = this.BackPack.FindItemWithBase(requestEquipmentCarCmd.ID);
                     if (car == null)
                     {
                         response("没有找到该车辆");
@@ -352,7 +352,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
                     this.UserAttrib.Gold -= chestOne;
                     // A base ID already owned turns into its Decomposition gold instead of a
                     // second copy.
-                    if (this.BackPack.ExistItemWaitBase(requestChest.ID))
+                    if (this.BackPack.ExistItemWithBase(requestChest.ID))
                     {
                         this.UserAttrib.Gold += Singleton<ItemBaseManager>.Instance.GetItem(requestChest.ID).Decomposition;
                     }
@@ -427,7 +427,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
             case EOpCode.RequestLevelUp:
                 {
                     RequestLevelUp requestLevelUp = request as RequestLevelUp;
-                    Item car = this.BackPack.FindItemWaitBase(requestLevelUp.ID);
+                    Item car = this.BackPack.FindItemWithBase(requestLevelUp.ID);
                     if (car == null)
                     {
                         response("没有找到该车辆");

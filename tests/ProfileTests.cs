@@ -83,7 +83,7 @@ public class ProfileTests
         Assert.Equal(4, pack.Key);
         Assert.Equal(new[] { 1000, 1001, 2001, 2002 }, pack.Items.Values.Select(i => i.Base).OrderBy(b => b));
         Assert.Equal(2002, Assert.Single(pack.FindEquipItems()).Base);
-        Assert.Equal(2, pack.FindItemWaitBase(1000).Attrib.Level);
+        Assert.Equal(2, pack.FindItemWithBase(1000).Attrib.Level);
         Assert.DoesNotContain("Exception", Game.Output);
     }
 
@@ -146,10 +146,10 @@ public class ProfileTests
         Ok(EOpCode.RequestEquipmentCmd, new RequestEquipmentCmd(2002));
         Assert.Equal(2002, Assert.Single(pack.FindEquipItems()).Base);
         Ok(EOpCode.RequestEquipmentCmd, new RequestEquipmentCmd(2002));
-        Assert.Null(pack.FindEquipItemWaitSub(1));
+        Assert.Null(pack.FindEquipItemWithSub(1));
 
         Assert.Equal(3, pack.AddItem(2001, 2).ID);
-        Assert.Equal(3, pack.FindItemCountWaitBase(2001));
+        Assert.Equal(3, pack.FindItemCountWithBase(2001));
         pack.RemoveItem(3);
         Ok(EOpCode.RequestBuyCmd, new RequestBuyCmd(2001));
         Assert.Equal(4, pack.Key);
@@ -235,7 +235,7 @@ public class ProfileTests
         Assert.Equal(2001, equip.ItemBase.ID);
         Assert.Equal((2001, 2), (equip.EquipAttrib.ID, equip.EquipAttrib.EnginePower));
         Ok(EOpCode.RequestBuyCmd, new RequestBuyCmd(1000));
-        Assert.Null(P.BackPack.FindItemWaitBase(1000).ToEquipItem());
+        Assert.Null(P.BackPack.FindItemWithBase(1000).ToEquipItem());
         Assert.DoesNotContain("找不到表格数据", Game.Output);
     }
 }
