@@ -28,6 +28,6 @@ public class EquipAttribManager : TableManager<EquipAttrib, EquipAttribManager>
 {
     public override long Key(EquipAttrib item)
     {
-        return (long)item.ID;
+        return item.ID;
     }
 }

@@ -28,7 +28,7 @@ public class FightFinishWnd : BaseWindow {
     void Init ()
     {
         Debug.Log ("GameLevel Init 1");
-        mToggleSound.value = (NGUITools.soundVolume > 0)?true:false; 
+        mToggleSound.value = NGUITools.soundVolume > 0;
         int currentScore = GameLevel.Instance.mClearLineCount;
         int record = PlayerPrefs.GetInt("BestScore", 0);
         if (currentScore > record)

@@ -19,6 +19,6 @@ public class GameStoreManager : TableManager<GameStore, GameStoreManager>
 {
     public override long Key(GameStore item)
     {
-        return (long)item.ID;
+        return item.ID;
     }
 }

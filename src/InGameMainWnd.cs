@@ -24,7 +24,7 @@ public class InGameMainWnd : BaseWindow {
 
     void Init ()
     {
-        mToggleSound.value = (NGUITools.soundVolume > 0)?true:false; 
+        mToggleSound.value = NGUITools.soundVolume > 0;
 	}
 
 	void Update () {

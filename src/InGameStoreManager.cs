@@ -19,6 +19,6 @@ public class InGameStoreManager : TableManager<InGameStore, InGameStoreManager>
 {
     public override long Key(InGameStore item)
     {
-        return (long)item.ID;
+        return item.ID;
     }
 }

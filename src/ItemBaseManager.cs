@@ -31,6 +31,6 @@ public class ItemBaseManager : TableManager<ItemBase, ItemBaseManager>
 {
     public override long Key(ItemBase item)
     {
-        return (long)item.ID;
+        return item.ID;
     }
 }

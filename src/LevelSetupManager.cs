@@ -36,6 +36,6 @@ public class LevelSetupManager : TableManager<LevelSetup, LevelSetupManager>
 {
     public override long Key(LevelSetup item)
     {
-        return (long)item.ID;
+        return item.ID;
     }
 }

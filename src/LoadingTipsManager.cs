@@ -18,6 +18,6 @@ public class LoadingTipsManager : TableManager<LoadingTips, LoadingTipsManager>
 {
     public override long Key(LoadingTips item)
     {
-        return (long)item.ID;
+        return item.ID;
     }
 }

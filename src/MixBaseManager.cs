@@ -41,6 +41,6 @@ public class MixBaseManager : TableManager<MixBase, MixBaseManager>
 {
     public override long Key(MixBase item)
     {
-        return (long)item.ID;
+        return item.ID;
     }
 }

@@ -22,6 +22,6 @@ public class RewardBaseManager : TableManager<RewardBase, RewardBaseManager>
 {
     public override long Key(RewardBase item)
     {
-        return (long)item.RewardID;
+        return item.RewardID;
     }
 }

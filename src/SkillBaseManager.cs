@@ -22,6 +22,6 @@ public class SkillBaseManager : TableManager<SkillBase, SkillBaseManager>
 {
     public override long Key(SkillBase item)
     {
-        return (long)item.ID;
+        return item.ID;
     }
 }

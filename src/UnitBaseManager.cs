@@ -22,6 +22,6 @@ public class UnitBaseManager : TableManager<UnitBase, UnitBaseManager>
 {
     public override long Key(UnitBase item)
     {
-        return (long)item.ID;
+        return item.ID;
     }
 }
