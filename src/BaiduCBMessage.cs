@@ -247,7 +247,7 @@ public class BaiduCBMessage : MonoBehaviour
   private void OnPayCallback(int code, string msg)
   {
     Debug.LogError("OnPayCallback----------------------------code ="+code+"msg=="+msg);
-    if(code == 0)
+    if(code == BaiduStatusCode.GLOBAL_CODE_OK)
     {
       
     }
@@ -300,7 +300,7 @@ public class BaiduCBMessage : MonoBehaviour
     Debug.LogError("OnVideoSuccess----------------------------code ="+code+"msg=="+msg);
     // Cleared first so any result other than onReady leaves the flag false.
     BaiduGameSDK.mVideoIsReady = false;
-    if(code == 0)
+    if(code == BaiduStatusCode.GLOBAL_CODE_OK)
     {
       if (msg.Equals("onReady")){
         BaiduGameSDK.mVideoIsReady = true;

@@ -97,7 +97,7 @@ public class ItemAttrib : ICommand
     // 是否玩家已装备
     public bool PlayerEquiped
     {
-        // Only the value 1 counts as equipped.
-        get { return this.Equiped == 1; }
+        // Only EQUIP (1) counts as equipped.
+        get { return this.Equiped == (int)EItemEquip.EQUIP; }
     }
 }

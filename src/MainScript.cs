@@ -42,7 +42,7 @@ public class MainScript : MonoBehaviour
 			}
 			else
 			{
-                LoadingHelper.LoadScene(4000);
+                LoadingHelper.LoadScene((int)EFixedSceneID.INGAME);
 			}
 		});
 

@@ -80,27 +80,27 @@ public class SceneHelper
             if (randonAi.ItemBaseI != null)
             {
                 Item item = data.Packages.BackPack.AddItem(randonAi.ItemBaseI[UnityEngine.Random.Range(0, randonAi.ItemBaseI.Length)], 1);
-                item.Attrib.Equiped = 1;
+                item.Attrib.Equiped = (int)EItemEquip.EQUIP;
             }
             if (randonAi.ItemBaseII != null)
             {
                 Item item = data.Packages.BackPack.AddItem(randonAi.ItemBaseII[UnityEngine.Random.Range(0, randonAi.ItemBaseII.Length)], 1);
-                item.Attrib.Equiped = 1;
+                item.Attrib.Equiped = (int)EItemEquip.EQUIP;
             }
             if (randonAi.ItemBaseIII != null)
             {
                 Item item = data.Packages.BackPack.AddItem(randonAi.ItemBaseIII[UnityEngine.Random.Range(0, randonAi.ItemBaseIII.Length)], 1);
-                item.Attrib.Equiped = 1;
+                item.Attrib.Equiped = (int)EItemEquip.EQUIP;
             }
             if (randonAi.ItemBaseIV != null)
             {
                 Item item = data.Packages.BackPack.AddItem(randonAi.ItemBaseIV[UnityEngine.Random.Range(0, randonAi.ItemBaseIV.Length)], 1);
-                item.Attrib.Equiped = 1;
+                item.Attrib.Equiped = (int)EItemEquip.EQUIP;
             }
             if (randonAi.ItemBaseV != null)
             {
                 Item item = data.Packages.BackPack.AddItem(randonAi.ItemBaseV[UnityEngine.Random.Range(0, randonAi.ItemBaseV.Length)], 1);
-                item.Attrib.Equiped = 1;
+                item.Attrib.Equiped = (int)EItemEquip.EQUIP;
             }
 
             // Init is called only after all equipment has been added, so it sees the full

@@ -37,7 +37,7 @@ public class TalkManager : Singleton<TalkManager>
             {
                 PveRecordData pveRecordData = null;
                 Singleton<PlayerDataManager>.Instance.PveRecords.List.TryGetValue(talkBase.LimitLevel, out pveRecordData);
-                if (pveRecordData == null || pveRecordData.Difficulty[0] != 1)
+                if (pveRecordData == null || pveRecordData.Difficulty[(int)EGameDifficulty.Simple] != 1)
                 {
                     continue;
                 }
