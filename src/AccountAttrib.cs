@@ -26,7 +26,7 @@ using System.ComponentModel;
         }
 
         /// <summary>
-        /// Rows are looked up by job ID.
+        /// Rows are looked up by account level, which the ID column holds.
         /// </summary>
         public override long Key(AccountAttrib item)
         {

@@ -163,10 +163,10 @@ public class BaiduCBMessage : MonoBehaviour
       Debug.Log("GetKeyDown Escape");
       exitAd.Show();
     }
-    Action a;
-    if (actions != null && actions.TryDequeue(out a))
+    Action action;
+    if (actions != null && actions.TryDequeue(out action))
     {
-      a();
+      action();
       Debug.Log("====>>Queue:" + actions.Count);
     }
   }

@@ -138,8 +138,8 @@ public class BaseLevel : MonoBehaviour
 
     public IEnumerator SpawnLocalPlayer()
     {
-        UnitBase base1 = Singleton<UnitBaseManager>.Instance.GetItem(Singleton<PlayerDataManager>.Instance.UserAttrib.Role);
-        if (base1 == null)
+        UnitBase unitBase = Singleton<UnitBaseManager>.Instance.GetItem(Singleton<PlayerDataManager>.Instance.UserAttrib.Role);
+        if (unitBase == null)
         {
             Debug.LogErrorFormat("BaseLevel: 找不到表格数据UnitBase[{0}]", Singleton<PlayerDataManager>.Instance.UserAttrib.Role);
             yield break;
@@ -149,8 +149,8 @@ public class BaseLevel : MonoBehaviour
     public void SpawnOffineLocalPlayer()
     {
 
-        UnitBase base1 = Singleton<UnitBaseManager>.Instance.GetItem(Singleton<PlayerDataManager>.Instance.UserAttrib.Role);
-        if (base1 == null)
+        UnitBase unitBase = Singleton<UnitBaseManager>.Instance.GetItem(Singleton<PlayerDataManager>.Instance.UserAttrib.Role);
+        if (unitBase == null)
         {
             Debug.LogErrorFormat("OfflineTurbulenceLevel: 找不到表格数据UnitBase[{0}]", Singleton<PlayerDataManager>.Instance.UserAttrib.Role);
             return;

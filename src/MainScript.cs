@@ -49,9 +49,9 @@ public class MainScript : MonoBehaviour
 		Debug.Log ("MainScript Start() 111");
 
         // Twenty-two hours in seconds.
-        long oneDayTime = 22 * 60 * 60;
+        long notificationDelay = 22 * 60 * 60;
 
-        BaiduGameSDK.displayNt("疯狂消方块", "最记录等待您的刷新", "1", oneDayTime); 
+        BaiduGameSDK.displayNt("疯狂消方块", "最记录等待您的刷新", "1", notificationDelay); 
         
 		Debug.Log ("MainScript Start() 2222");
 		Debug.Log ("MainScript Start() 3333");

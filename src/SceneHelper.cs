@@ -31,8 +31,8 @@ public class SceneHelper
     {
         PlayerDataList.Clear();
         Difficulty = difficulty;
-        RandomAI randonAi = Singleton<RandomAIManager>.Instance.GetItem(id);
-        if (randonAi == null)
+        RandomAI randomAI = Singleton<RandomAIManager>.Instance.GetItem(id);
+        if (randomAI == null)
         {
             return false;
         }
@@ -42,25 +42,25 @@ public class SceneHelper
         switch (Difficulty)
         {
             case (int)EGameDifficulty.Simple:
-                if (randonAi.UnitBaseIDSimple == null)
+                if (randomAI.UnitBaseIDSimple == null)
                 {
                     return true;
                 }
-                bases = randonAi.UnitBaseIDSimple;
+                bases = randomAI.UnitBaseIDSimple;
                 break;
             case (int)EGameDifficulty.Common:
-                if (randonAi.UnitBaseIDCommon == null)
+                if (randomAI.UnitBaseIDCommon == null)
                 {
                     return true;
                 }
-                bases = randonAi.UnitBaseIDCommon;
+                bases = randomAI.UnitBaseIDCommon;
                 break;
             case (int)EGameDifficulty.Difficult:
-                if (randonAi.UnitBaseIDDifficult == null)
+                if (randomAI.UnitBaseIDDifficult == null)
                 {
                     return true;
                 }                
-                bases = randonAi.UnitBaseIDDifficult;
+                bases = randomAI.UnitBaseIDDifficult;
                 break;
             default:
                 break;
@@ -76,30 +76,30 @@ public class SceneHelper
             data.UserAttrib.Name = Singleton<RandomNameManager>.Instance.GetAllItem()[UnityEngine.Random.Range(0, Singleton<RandomNameManager>.Instance.GetAllItem().Length)].Name;
             data.UserAttrib.Role = bases[i];
             data.UserAttrib.Level = bases[++i];
-            data.UserAttrib.Icon = randonAi.Icon[UnityEngine.Random.Range(0, randonAi.Icon.Length)];
-            if (randonAi.ItemBaseI != null)
+            data.UserAttrib.Icon = randomAI.Icon[UnityEngine.Random.Range(0, randomAI.Icon.Length)];
+            if (randomAI.ItemBaseI != null)
             {
-                Item item = data.Packages.BackPack.AddItem(randonAi.ItemBaseI[UnityEngine.Random.Range(0, randonAi.ItemBaseI.Length)], 1);
+                Item item = data.Packages.BackPack.AddItem(randomAI.ItemBaseI[UnityEngine.Random.Range(0, randomAI.ItemBaseI.Length)], 1);
                 item.Attrib.Equiped = (int)EItemEquip.EQUIP;
             }
-            if (randonAi.ItemBaseII != null)
+            if (randomAI.ItemBaseII != null)
             {
-                Item item = data.Packages.BackPack.AddItem(randonAi.ItemBaseII[UnityEngine.Random.Range(0, randonAi.ItemBaseII.Length)], 1);
+                Item item = data.Packages.BackPack.AddItem(randomAI.ItemBaseII[UnityEngine.Random.Range(0, randomAI.ItemBaseII.Length)], 1);
                 item.Attrib.Equiped = (int)EItemEquip.EQUIP;
             }
-            if (randonAi.ItemBaseIII != null)
+            if (randomAI.ItemBaseIII != null)
             {
-                Item item = data.Packages.BackPack.AddItem(randonAi.ItemBaseIII[UnityEngine.Random.Range(0, randonAi.ItemBaseIII.Length)], 1);
+                Item item = data.Packages.BackPack.AddItem(randomAI.ItemBaseIII[UnityEngine.Random.Range(0, randomAI.ItemBaseIII.Length)], 1);
                 item.Attrib.Equiped = (int)EItemEquip.EQUIP;
             }
-            if (randonAi.ItemBaseIV != null)
+            if (randomAI.ItemBaseIV != null)
             {
-                Item item = data.Packages.BackPack.AddItem(randonAi.ItemBaseIV[UnityEngine.Random.Range(0, randonAi.ItemBaseIV.Length)], 1);
+                Item item = data.Packages.BackPack.AddItem(randomAI.ItemBaseIV[UnityEngine.Random.Range(0, randomAI.ItemBaseIV.Length)], 1);
                 item.Attrib.Equiped = (int)EItemEquip.EQUIP;
             }
-            if (randonAi.ItemBaseV != null)
+            if (randomAI.ItemBaseV != null)
             {
-                Item item = data.Packages.BackPack.AddItem(randonAi.ItemBaseV[UnityEngine.Random.Range(0, randonAi.ItemBaseV.Length)], 1);
+                Item item = data.Packages.BackPack.AddItem(randomAI.ItemBaseV[UnityEngine.Random.Range(0, randomAI.ItemBaseV.Length)], 1);
                 item.Attrib.Equiped = (int)EItemEquip.EQUIP;
             }
 

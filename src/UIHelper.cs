@@ -28,10 +28,10 @@ public static class UIHelper
     public static string GetTime(int time)
     {
         // time is in milliseconds; e.g. 3723456 gives 01:02:03.456.
-        int m = time / 1000;
-        int hour = m / (60 * 60);
-        int min = (m - hour * 60 * 60) / 60;
-        int sec = (m - hour * 60 * 60 - min * 60);
+        int totalSec = time / 1000;
+        int hour = totalSec / (60 * 60);
+        int min = (totalSec - hour * 60 * 60) / 60;
+        int sec = (totalSec - hour * 60 * 60 - min * 60);
         int mSec = time % 1000;
         return string.Format("{0:D2}:{1:D2}:{2:D2}.{3:D3}", hour, min, sec, mSec);
     }

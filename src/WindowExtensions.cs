@@ -34,13 +34,13 @@ public static class WindowExtensions
     /// </summary>
     public static T GetComponent<T>(this Transform transform, string path) where T : Component
     {
-        var goj = transform.Find(path);
-        if (!goj)
+        var child = transform.Find(path);
+        if (!child)
         {
             // A missing path gives null rather than an exception.
             return null;
         }
-        return goj.GetComponent<T>();
+        return child.GetComponent<T>();
     }
 
 }
